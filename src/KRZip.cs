@@ -36,7 +36,7 @@ namespace TorbeRen
                     }
 
                     // zip ファイルを保存する
-                    zip.Save(Path.ChangeExtension(sBasePath, ".zip"));
+                    zip.Save(sBasePath + ".zip");
                 }
             }
             catch (Exception e)

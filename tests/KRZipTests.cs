@@ -10,7 +10,7 @@ namespace TorbeRen
     public class KRZipTests : IDisposable
     {
         private readonly IKRZip zip = new KRZip();
-        private readonly string sDirectory = Path.Combine(Path.GetTempPath(), "krzip" + Guid.NewGuid().ToString("N"));
+        private readonly string sDirectory = Path.Combine(Path.GetTempPath(), "krzip." + Guid.NewGuid().ToString("N"));
 
         /// <summary>
         /// テスト用フォルダを作成して、パスワード付きでバックアップする
@@ -23,13 +23,13 @@ namespace TorbeRen
             File.WriteAllText(Path.Combine(sDirectory, "日本語.txt"), "日本語");
             File.WriteAllText(Path.Combine(sDirectory, "noext"), "noext");
             Assert.True(zip.BackupDirectory(sDirectory, "pass"));
-            return Path.ChangeExtension(sDirectory, ".zip");
+            return sDirectory + ".zip";
         }
 
         public void Dispose()
         {
             foreach (var sPath in new[] { sDirectory, sDirectory + "_out" }.Where(Directory.Exists)) { Directory.Delete(sPath, true); }
-            File.Delete(Path.ChangeExtension(sDirectory, ".zip"));
+            File.Delete(sDirectory + ".zip");
         }
 
         [Fact]
