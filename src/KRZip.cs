@@ -49,7 +49,17 @@ namespace TorbeRen
         /// <summary>
         /// ZIP パスワードチェック
         /// </summary>
-        public bool CheckProtectedPass(string sSrcFile, string sPassWord) => ZipFile.CheckZipPassword(sSrcFile, sPassWord);
+        public bool CheckProtectedPass(string sSrcFile, string sPassWord)
+        {
+            try
+            {
+                return ZipFile.CheckZipPassword(sSrcFile, sPassWord);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
 
         /// <summary>
         /// ZIPファイル解凍

@@ -49,6 +49,7 @@ namespace TorbeRen
             var sZip = Backup();
             Assert.True(zip.CheckProtectedPass(sZip, "pass"));
             Assert.False(zip.CheckProtectedPass(sZip, "wrong"));
+            Assert.False(zip.CheckProtectedPass("", "pass"));
         }
 
         [Fact]
