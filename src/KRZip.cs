@@ -75,7 +75,7 @@ namespace TorbeRen
                 if (!File.Exists(sOutPut)) { Directory.CreateDirectory(sOutPut); }
 
                 //ZIPファイルを読み込む
-                using (ZipFile zip = ZipFile.Read(sSrcFile, new ReadOptions() { Encoding = Encoding.GetEncoding(932), StatusMessageWriter = System.Console.Out }))
+                using (ZipFile zip = ZipFile.Read(sSrcFile, new ReadOptions() { Encoding = Encoding.GetEncoding("shift_jis"), StatusMessageWriter = System.Console.Out }))
                 {
                     if (!string.IsNullOrEmpty(sPassWord)) { zip.Password = sPassWord; }
 
