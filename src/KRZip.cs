@@ -27,7 +27,7 @@ namespace TorbeRen
                     // 保存対象ファイル
                     var arrFiles = Directory.GetFiles(sBasePath, "*", SearchOption.AllDirectories).Where(f => Path.GetExtension(f).ToLowerInvariant() != "").ToArray();
                     // ファイルエントリ
-                    var file = new ZipEntry();
+                    ZipEntry file;
                     foreach (var sFile in arrFiles)
                     {
                         file = zip.AddFile(sFile, Path.GetDirectoryName(sFile).Replace(sBasePath, string.Empty));
