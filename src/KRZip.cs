@@ -39,7 +39,7 @@ namespace TorbeRen
                     zip.Save(sBasePath + ".zip");
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             };
@@ -82,7 +82,7 @@ namespace TorbeRen
                     zip.ExtractAll(sOutPut, ExtractExistingFileAction.OverwriteSilently);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return false;
             }
