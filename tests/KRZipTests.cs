@@ -35,7 +35,7 @@ namespace TorbeRen
         [Fact]
         public void BackupDirectory()
         {
-            using (var zipFile = ZipFile.Read(Backup(), new ReadOptions() { Encoding = Encoding.GetEncoding(932) }))
+            using (var zipFile = ZipFile.Read(Backup(), new ReadOptions() { Encoding = Encoding.GetEncoding("shift_jis") }))
             {
                 var arrNames = zipFile.Entries.Select(e => e.FileName).OrderBy(s => s, StringComparer.Ordinal);
                 Assert.Equal(new[] { "sub/inner.txt", "top.txt", "日本語.txt" }, arrNames);
